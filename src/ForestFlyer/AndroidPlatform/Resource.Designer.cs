@@ -1,0 +1,6 @@
+namespace ForestFlyer.AndroidPlatform
+{
+    public class Resource : global::_Microsoft.Android.Resource.Designer.ResourceConstant
+    {
+    }
+}
