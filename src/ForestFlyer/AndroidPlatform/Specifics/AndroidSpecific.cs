@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Net;
 using ForestFlyer.Core.Enums;
 using ForestFlyer.Core.Interfaces;
-using Java.Util;
 using Microsoft.Xna.Framework;
 using System;
 
