@@ -48,17 +48,11 @@ namespace Android.Content.PM
 {
     public enum LaunchMode
     {
-        Multiple,
-        SingleTop,
-        SingleTask,
         SingleInstance
     }
 
     public enum ScreenOrientation
     {
-        Unspecified,
-        Landscape,
-        Portrait,
         FullUser
     }
 
