@@ -21,6 +21,7 @@ namespace ForestFlyer.Core.Controls
         private bool isMouseHovering;
         private MouseState actualMouseState;
         private MouseState previousMouseState;
+        private int previousTouchCount;
         private Color color;
         private Vector2 textPosition;
         public event EventHandler Click;
@@ -66,16 +67,20 @@ namespace ForestFlyer.Core.Controls
             Rectangle mouseRectangle = new Rectangle(this.actualMouseState.X, this.actualMouseState.Y, 1, 1);
             this.isMouseHovering = false;
 
-            // Touch raises Click on every frame the finger stays on the button, not once per tap.
+            // Touch raises Click once per tap, on the first frame the finger is down on the button.
             if (touchState.Count > 0)
             {
                 Rectangle touch = new Rectangle((int)(touchState.FirstOrDefault().Position.X), (int)(touchState.FirstOrDefault().Position.Y), 1, 1);
                 if(touch.Intersects(rectangle))
                 {
                     this.isMouseHovering = true;
-                    Click?.Invoke(this, new EventArgs());
+                    if (this.previousTouchCount == 0)
+                    {
+                        Click?.Invoke(this, new EventArgs());
+                    }
                 }
             }
+            this.previousTouchCount = touchState.Count;
 
             if (mouseRectangle.Intersects(this.rectangle))
             {

@@ -16,6 +16,7 @@ namespace ForestFlyer.Core.Controls
     {
         private MouseState actualMouseState;
         private MouseState previousMouseState;
+        private int previousTouchCount;
         private String link;
         private IPlatformSpecific platformSpecific;
         private DateTime timeOfCreation;
@@ -46,8 +47,10 @@ namespace ForestFlyer.Core.Controls
                 if (touchState.Count > 0)
                 {
                     Rectangle touch = new Rectangle((int)(touchState.FirstOrDefault().Position.X), (int)(touchState.FirstOrDefault().Position.Y), 1, 1);
-                    // Touch opens the link on every frame it stays on the text.
-                    if (touch.Intersects(new Rectangle((int)Position.X, (int)Position.Y, (int)TextSize.X, (int)TextSize.Y)))
+                    // Touch opens the link once per tap, on the first frame the finger is down on
+                    // the text.
+                    if (touch.Intersects(new Rectangle((int)Position.X, (int)Position.Y, (int)TextSize.X, (int)TextSize.Y))
+                        && this.previousTouchCount == 0)
                     {
                         this.openLink();
                     }
@@ -60,6 +63,7 @@ namespace ForestFlyer.Core.Controls
                     this.openLink();
                 }
             }
+            this.previousTouchCount = touchState.Count;
 
             base.Update(gameTime);
         }

@@ -46,14 +46,12 @@ namespace ForestFlyer.Core.Controls
             Vector2 tableSize = new Vector2(0, content.Count * lineHeight + (content.Count - 1) * cellSpacing);
             foreach (List<string> line in content)
             {
-                float lineWidth = 0;
                 int index = 0;
                 foreach (string cell in line)
                 {
                     // Each cell width already includes one cellSpacing, scaled by the screen
                     // scale.
                     float cellWidth = (font.MeasureString(cell).X + cellSpacing) * SystemProperties.Scale(graphicsDevice, 0);
-                    lineWidth += cellWidth;
 
                     // A row with more cells than any earlier row adds a new column width;
                     // otherwise the column keeps the largest width seen so far.
@@ -68,12 +66,11 @@ namespace ForestFlyer.Core.Controls
 
                     index++;
                 }
-                // Takes off the trailing spacing so the row width counts only the gaps between
-                // cells.
-                lineWidth -= cellSpacing;
-
-                if (lineWidth > tableSize.X) tableSize.X = lineWidth;
             }
+
+            // The width is that of the columns as drawn, one more spacing apart, less the trailing
+            // spacing of the last one, taken off at the scale it was added.
+            tableSize.X = cellWidths.Sum() + (cellWidths.Count - 1) * cellSpacing - cellSpacing * SystemProperties.Scale(graphicsDevice, 0);
 
             startPosition = new Vector2(centerPosition.X - tableSize.X / 2, centerPosition.Y - tableSize.Y / 2);
         }

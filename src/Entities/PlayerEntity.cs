@@ -138,7 +138,7 @@ namespace ForestFlyer.Core.Entities
 
                 for (int x = intersectionOfTwoItems.Left; x < intersectionOfTwoItems.Right; x++)
                 {
-                    for (int y = intersectionOfTwoItems.Top; y < intersectionOfTwoItems.Bottom - 1; y++)
+                    for (int y = intersectionOfTwoItems.Top; y < intersectionOfTwoItems.Bottom; y++)
                     {
                         // Screen coordinates are divided by the scale to find the texture pixel;
                         // for example, at scale 2 a point 10 pixels inside maps to pixel 5.

@@ -6,6 +6,8 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using ForestFlyer.AndroidPlatform.Specifics;
 using ForestFlyer.Core;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 
 namespace ForestFlyer.Tests
@@ -79,6 +81,17 @@ namespace ForestFlyer.Tests
                 }
             }
             throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// Hands a touch to MonoGame's own touch panel, as the platform does for a finger.
+        /// </summary>
+        public static void Touch(TouchLocationState state, Vector2 position)
+        {
+            var window = typeof(TouchPanel).GetField("PrimaryWindow", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var panel = Field<object>(window, "TouchPanelState");
+            panel.GetType().GetMethod("AddEvent", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) })
+                .Invoke(panel, new object[] { 1, state, position });
         }
 
         public void Dispose()

@@ -14,6 +14,8 @@ using ForestFlyer.Core.Managers;
 using ForestFlyer.Core.Models;
 using ForestFlyer.Core.States;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 using static ForestFlyer.Tests.GameFixture;
 
@@ -137,6 +139,16 @@ namespace ForestFlyer.Tests
                 Assert.Equal(new[] { "Date", "Score" }, rows[0]);
                 Assert.Equal(new[] { DateTime.Now.Date.ToShortDateString(), "7" }, rows[1]);
                 Assert.Equal(2, rows.Count);
+
+                // The header's second cell and the date are the widest of their columns; the two
+                // columns as drawn, one spacing apart, sit in the middle of the screen.
+                var table = Field<ScoreTable>(scoreState, "scoreTable");
+                scoreState.Update(Frame(16));
+                var font = Field<SpriteFont>(table, "font");
+                var scale = SystemProperties.Scale(game.GraphicsDevice);
+                var left = Field<Vector2>(table, "startPosition").X;
+                var right = left + (font.MeasureString(rows[1][0]).X + 10) * scale + 10 + font.MeasureString("Score").X * scale;
+                Assert.InRange(left + right, 799, 801);
             });
         }
 
@@ -167,6 +179,20 @@ namespace ForestFlyer.Tests
 
                 var version = Field<Text>(menu, "versionInfo");
                 Assert.Equal("v0.9.1.0", version.TextString);
+
+                // A finger held on a button for several frames is one tap, so one Click.
+                var clicks = 0;
+                buttons[1].Click += (sender, e) => clicks++;
+                Touch(TouchLocationState.Pressed, buttons[1].Rectangle.Center.ToVector2());
+                for (var i = 0; i < 5; i++)
+                {
+                    menu.Update(Frame(16));
+                }
+                Touch(TouchLocationState.Released, buttons[1].Rectangle.Center.ToVector2());
+                menu.Update(Frame(16));
+                menu.Update(Frame(16));
+                Assert.Equal(1, clicks);
+                Assert.IsType<ScoreState>(Field<State>(game, "nextState"));
             });
         }
 
@@ -191,6 +217,24 @@ namespace ForestFlyer.Tests
                 Assert.True(lines[0].Position.Y >= 0);
                 Assert.True(lines[^1].Position.Y + lines[^1].TextSize.Y <= screen.Height);
                 Assert.Equal(2, lines.OfType<HyperText>().Count(x => x.Color == Color.Blue));
+
+                // A finger held on a link for several frames opens it once; links take input a
+                // second after the screen is made.
+                var link = lines.OfType<HyperText>().First();
+                var output = new StringWriter();
+                var console = Console.Out;
+                Thread.Sleep(1000);
+                Console.SetOut(output);
+                Touch(TouchLocationState.Pressed, link.Position + link.TextSize / 2);
+                for (var i = 0; i < 5; i++)
+                {
+                    about.Update(Frame(16));
+                }
+                Touch(TouchLocationState.Released, link.Position + link.TextSize / 2);
+                about.Update(Frame(16));
+                about.Update(Frame(16));
+                Console.SetOut(console);
+                Assert.Equal("StartActivity: action=android.intent.action.VIEW data=https://forest-painter.example flags=NewTask", output.ToString().Trim());
             });
         }
     }
