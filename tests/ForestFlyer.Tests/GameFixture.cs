@@ -84,14 +84,23 @@ namespace ForestFlyer.Tests
         }
 
         /// <summary>
-        /// Hands a touch to MonoGame's own touch panel, as the platform does for a finger.
+        /// Holds a finger at one point for five frames and lifts it, handing each touch to
+        /// MonoGame's own touch panel as the platform does; update runs the screen a frame.
         /// </summary>
-        public static void Touch(TouchLocationState state, Vector2 position)
+        public static void HoldTouch(Vector2 position, Action update)
         {
             var window = typeof(TouchPanel).GetField("PrimaryWindow", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             var panel = Field<object>(window, "TouchPanelState");
-            panel.GetType().GetMethod("AddEvent", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) })
-                .Invoke(panel, new object[] { 1, state, position });
+            var addEvent = panel.GetType().GetMethod("AddEvent", BindingFlags.Instance | BindingFlags.NonPublic, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2) });
+
+            addEvent.Invoke(panel, new object[] { 1, TouchLocationState.Pressed, position });
+            for (var i = 0; i < 5; i++)
+            {
+                update();
+            }
+            addEvent.Invoke(panel, new object[] { 1, TouchLocationState.Released, position });
+            update();
+            update();
         }
 
         public void Dispose()

@@ -15,7 +15,6 @@ using ForestFlyer.Core.Models;
 using ForestFlyer.Core.States;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input.Touch;
 using Xunit;
 using static ForestFlyer.Tests.GameFixture;
 
@@ -134,7 +133,8 @@ namespace ForestFlyer.Tests
             {
                 var game = fixture.Game;
                 var scoreState = new ScoreState(game, game.Content, game.GraphicsDevice, null);
-                var rows = Field<List<List<string>>>(Field<ScoreTable>(scoreState, "scoreTable"), "content");
+                var table = Field<ScoreTable>(scoreState, "scoreTable");
+                var rows = Field<List<List<string>>>(table, "content");
 
                 Assert.Equal(new[] { "Date", "Score" }, rows[0]);
                 Assert.Equal(new[] { DateTime.Now.Date.ToShortDateString(), "7" }, rows[1]);
@@ -142,7 +142,6 @@ namespace ForestFlyer.Tests
 
                 // The header's second cell and the date are the widest of their columns; the two
                 // columns as drawn, one spacing apart, sit in the middle of the screen.
-                var table = Field<ScoreTable>(scoreState, "scoreTable");
                 scoreState.Update(Frame(16));
                 var font = Field<SpriteFont>(table, "font");
                 var scale = SystemProperties.Scale(game.GraphicsDevice);
@@ -183,14 +182,7 @@ namespace ForestFlyer.Tests
                 // A finger held on a button for several frames is one tap, so one Click.
                 var clicks = 0;
                 buttons[1].Click += (sender, e) => clicks++;
-                Touch(TouchLocationState.Pressed, buttons[1].Rectangle.Center.ToVector2());
-                for (var i = 0; i < 5; i++)
-                {
-                    menu.Update(Frame(16));
-                }
-                Touch(TouchLocationState.Released, buttons[1].Rectangle.Center.ToVector2());
-                menu.Update(Frame(16));
-                menu.Update(Frame(16));
+                HoldTouch(buttons[1].Rectangle.Center.ToVector2(), () => menu.Update(Frame(16)));
                 Assert.Equal(1, clicks);
                 Assert.IsType<ScoreState>(Field<State>(game, "nextState"));
             });
@@ -225,14 +217,7 @@ namespace ForestFlyer.Tests
                 var console = Console.Out;
                 Thread.Sleep(1000);
                 Console.SetOut(output);
-                Touch(TouchLocationState.Pressed, link.Position + link.TextSize / 2);
-                for (var i = 0; i < 5; i++)
-                {
-                    about.Update(Frame(16));
-                }
-                Touch(TouchLocationState.Released, link.Position + link.TextSize / 2);
-                about.Update(Frame(16));
-                about.Update(Frame(16));
+                HoldTouch(link.Position + link.TextSize / 2, () => about.Update(Frame(16)));
                 Console.SetOut(console);
                 Assert.Equal("StartActivity: action=android.intent.action.VIEW data=https://forest-painter.example flags=NewTask", output.ToString().Trim());
             });
