@@ -175,7 +175,7 @@ namespace ForestFlyer.Core
 		{
 			// Kills the current process outright; nothing after this call runs and no shutdown
 			// code of the game is reached.
-			Process.GetProcessById(Process.GetCurrentProcess().Id).Kill();
+			Process.GetCurrentProcess().Kill();
 		}
 	}
 }

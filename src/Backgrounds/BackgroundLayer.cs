@@ -72,7 +72,7 @@ namespace ForestFlyer.Core.Backgrounds
             // this loop would never end.
             while (nextPosition.X < graphicsDevice.Viewport.Bounds.Width)
             {
-                nextPositions.Add(new Vector2(nextPosition.X, nextPosition.Y));
+                nextPositions.Add(nextPosition);
                 nextPosition.X += texture.Width * scale;
             }
         }

@@ -82,8 +82,8 @@ namespace ForestFlyer.Core.Controls
             {
                 // Only columns 0 and 1 are drawn, so each row needs at least two cells; column 1
                 // starts after the widest column 0 plus one more spacing.
-                spriteBatch.DrawString(font, line[0].ToString(), new Vector2(startPosition.X, startPosition.Y + renderedLines * lineHeight + renderedLines * cellSpacing), Color.White, 0, Vector2.Zero, SystemProperties.Scale(graphicsDevice, 0), SpriteEffects.None, 0);
-                spriteBatch.DrawString(font, line[1].ToString(), new Vector2(startPosition.X + cellWidths[0] + cellSpacing, startPosition.Y + renderedLines * lineHeight + renderedLines * cellSpacing), Color.White, 0, Vector2.Zero, SystemProperties.Scale(graphicsDevice, 0), SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, line[0], new Vector2(startPosition.X, startPosition.Y + renderedLines * lineHeight + renderedLines * cellSpacing), Color.White, 0, Vector2.Zero, SystemProperties.Scale(graphicsDevice, 0), SpriteEffects.None, 0);
+                spriteBatch.DrawString(font, line[1], new Vector2(startPosition.X + cellWidths[0] + cellSpacing, startPosition.Y + renderedLines * lineHeight + renderedLines * cellSpacing), Color.White, 0, Vector2.Zero, SystemProperties.Scale(graphicsDevice, 0), SpriteEffects.None, 0);
 
                 renderedLines++;
             }

@@ -60,7 +60,7 @@ namespace ForestFlyer.Core.Entities
                 {
                     // The lift is truncated to whole pixels and decays by 10% per frame; below 0.1
                     // it is zeroed so the loop ends.
-                    this.position.Y -= ((int)jumpPower);
+                    this.position.Y -= (int)jumpPower;
                     this.jumpPower *= 0.9;
                 }
                 else

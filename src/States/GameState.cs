@@ -143,7 +143,7 @@ namespace ForestFlyer.Core.States
 
 		private void updateGuiMaxScore()
 		{
-			guiMaxScore.TextString = $"MAX: {maxScore.ToString()}";
+			guiMaxScore.TextString = $"MAX: {maxScore}";
 		}
 	}
 }

@@ -97,18 +97,18 @@ namespace ForestFlyer.Core.States
 			// Casts every control to Button, so anything else added to controls would throw here.
 			foreach (Button control in controls)
 			{
-				control.Rectangle = new Rectangle(buttonRect.X, buttonRect.Y, buttonRect.Width, buttonRect.Height);
+				control.Rectangle = buttonRect;
 				buttonRect.Y += buttonRect.Height + buttonMargin;
 				control.Update(gameTime);
 			}
 
 			//logo
-			logo.Scale = (float)(graphicsDevice.Viewport.Bounds.Width - 40) / (float)logo.TextureSize.Width;
+			logo.Scale = (float)(graphicsDevice.Viewport.Bounds.Width - 40) / logo.TextureSize.Width;
 			
 			// Caps the logo at a fifth of the window height while keeping its aspect ratio.
 			if (logo.Rectangle.Height > windowsHeight / 5)
 			{
-				logo.Scale = logo.Scale * ((float)(windowsHeight / 5) / (float)logo.Rectangle.Height);
+				logo.Scale = logo.Scale * ((float)(windowsHeight / 5) / logo.Rectangle.Height);
 			}
 
 			logo.Position.X = (windowsWidth / 2) - (logo.Rectangle.Width / 2);
