@@ -126,7 +126,7 @@ namespace ForestFlyer.Core.Entities
         {
             try
             {
-                Color[] colorsOffFirstItem = this.GetActualColors();
+                Color[] colorsOfFirstItem = this.GetActualColors();
                 Color[] colorsOfSecondItem = entity.GetActualColors();
 
                 int left = Math.Max(this.Rectangle.Left, entity.Rectangle.Left);
@@ -142,7 +142,7 @@ namespace ForestFlyer.Core.Entities
                     {
                         // Screen coordinates are divided by the scale to find the texture pixel;
                         // for example, at scale 2 a point 10 pixels inside maps to pixel 5.
-                        Color colorFirstItem = colorsOffFirstItem[
+                        Color colorFirstItem = colorsOfFirstItem[
                             (int)((x - this.Rectangle.Left) / this.Scale)
                             + (int)((y - this.Rectangle.Top) / this.Scale) * this.Texture.Width
                             ];
